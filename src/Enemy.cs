@@ -56,6 +56,12 @@ public class Enemy : MonoBehaviour
         isDie = false;
     }
 
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.GetComponent<Submarine>())
+            Submarine.Instance.HitAfterInvincible();
+    }
+
     public void SpawnSetting()
     {
         if (myMove != null)

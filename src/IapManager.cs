@@ -1,4 +1,3 @@
-using CodeStage.AntiCheat.Storage;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

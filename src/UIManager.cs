@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TheNextFlow.UnityPlugins;
-using MyBox;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.SceneManagement;
-using I2.Loc;
 using Unity.Lang;
 using Percent;
 

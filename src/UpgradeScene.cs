@@ -297,6 +297,11 @@ public class UpgradeScene : MonoBehaviour
 
     private void RefreshUpgradeMainFuelText()
     {
+        var data = PlayerInfo.Instance.myData.cannonDefault;
+        mainFuelPrice = PriceCalculate(data.level_fuel, data.intervalPricePlusNum, data.intervalPrice, data.intervalPriceMultiple, data.startPrice);
+        SetSubCannonUpgradeText(data);
+        SetSubCannonUpgradeNextText(data);
+        fuelPriceText.text = (data.level_max_fuel == data.level_fuel && data.level_max_fuel != 0) ? "MAX" : mainFuelPrice.ToString("N0");
     }
 
 
@@ -1090,7 +1095,10 @@ public class UpgradeScene : MonoBehaviour
 
     void SetSubCannonUpgradeNextText(CannonData data)
     {
-
+        // The level after one more upgrade; "MAX" once that reaches a nonzero cap.
+        fuelLevelNextText.text = (data.level_max_fuel != 0 && data.level_fuel + 1 >= data.level_max_fuel) ? "Lv. MAX" : "Lv. " + (data.level_fuel + 1);
+        powerLevelNextText.text = (data.level_max_power != 0 && data.level_power + 1 >= data.level_max_power) ? "Lv. MAX" : "Lv. " + (data.level_power + 1);
+        fireNumLevelNextText.text = (data.level_max_fireNum != 0 && data.level_fireNum + 1 >= data.level_max_fireNum) ? "Lv. MAX" : "Lv. " + (data.level_fireNum + 1);
     }
 
     #endregion

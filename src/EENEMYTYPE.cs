@@ -1,0 +1,8 @@
+public enum EENEMYTYPE
+{
+    NORMAL,
+    WORM,
+    FOLLOW,
+    SCALE,
+    SHOOT
+}

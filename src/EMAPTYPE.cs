@@ -1,0 +1,5 @@
+public enum EMAPTYPE
+{
+    MIDDLE,
+    SIDE
+}
