@@ -27,12 +27,6 @@ public class EnemyBoss : MonoBehaviour
         AudioManager.Instance.PlaySFX("enemy_die");
         transform.DOShakePosition(dieDuration, 0.2f);
 
-        // Back to the normal track once a boss is beaten during play.
-        if (GameManager.Instance.isGameStart && PlayerInfo.Instance.myData.isMusicOn)
-        {
-            BGMManager.Instance.CrossFadeBGM("bgm_ingame_normal", 0.3f);
-        }
-
         yield return new WaitForSeconds(dieDuration);
 
         foreach (var render in enemy.spriteRenderer)

@@ -55,11 +55,13 @@ namespace Percent
         private ClickReporter clickReporter;
         private ViewManager viewManager;
 
+        [SerializeField]
         private int id = -1;
         private int levelOfCallShow = -1;
         private int currentLevel = -2;
         private int cacheFrameRate = 60;
         private bool animationMode = true;
+        private bool isRetensionEnoughAtLaunch;
         #endregion // Variables
 
         #region Event Handler
@@ -95,7 +97,7 @@ namespace Percent
         {
             levelOfCallShow = currentLevel;
 
-            if (!isRetensionEnoughToShow())
+            if (!isRetensionEnoughAtLaunch)
             {
                 return;
             }
@@ -261,6 +263,7 @@ namespace Percent
 
 			textureLoader = gameObject.AddComponent<TextureLoader>();
 
+            isRetensionEnoughAtLaunch = isRetensionEnoughToShow();
             // The countdown runs here, at init, and never goes below 0, so it counts launches
             // rather than show() calls.
             if (!isRetensionEnoughToShow())

@@ -54,6 +54,7 @@ namespace Percent {
             } else {
                 Logger.error("WWW Error: " + www.error);
                 Logger.error("request error");
+                onDataLoadAction.Invoke(false);
             }
             www.Dispose();
         }

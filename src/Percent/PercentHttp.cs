@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Percent {
     public class PercentHttp {
 
-        internal static string HOST = "https://www.crossmarket.example";
+        internal static string HOST = System.Environment.GetEnvironmentVariable("CROSS_MARKET_HOST") ?? "https://www.crossmarket.example";
         internal static string POST_REQ_GET_MARKETING_DATA = "/get_marketing_data";
         internal static string POST_REQ_CLICK = "/post_cross_click";
 

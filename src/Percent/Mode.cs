@@ -1,0 +1,9 @@
+namespace Percent {
+	/// <summary>
+	/// The popup's orientation: VERTICAL lays it out for portrait, HORIZONTAL for landscape.
+	/// </summary>
+	public enum Mode {
+		VERTICAL,
+		HORIZONTAL
+	}
+}
