@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public float mass = 1f;
         public float gravityScale = 1f;
+        public float drag;
         public bool isKinematic;
         internal Vector2 vel, force;
         internal float angVel, torque;
@@ -85,6 +86,7 @@ namespace UnityEngine
                 {
                     rb.vel += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
                     rb.angVel += rb.torque / rb.mass * Mathf.Rad2Deg * dt;
+                    rb.vel *= 1f / (1f + dt * rb.drag);
                 }
                 rb.force = Vector2.zero; rb.torque = 0;
                 var t = rb.transform;
