@@ -61,6 +61,7 @@ public class PlayTests : GameTest
         Assert.NotEmpty(Object.FindObjectsOfType<Projectile>());
 
         Run("pointer TouchPanel up 360 200", "wait 1.5");
+        Assert.True(Player.GetComponent<Rigidbody2D>().velocity.magnitude < 0.2f);
         Player.isRushInvincible = true;
         fuel = Fuel;
         Run("wait 1");
@@ -73,7 +74,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void ClimbingSpawnsEnemiesAndMapsAndAKillPaysCoins()
+    public void ClimbingSpawnsEnemiesAKillPaysCoinsAndAFuelItemRefuels()
     {
         Play(ESUBCANNON.NORMAL);
         long coins = PlayerInfo.Instance.myData.myCoin;
@@ -85,6 +86,15 @@ public class PlayTests : GameTest
         Assert.True(GameManager.Instance.score > 40, screen);
         Assert.InRange(GameManager.Instance.gameGetCoin, 40, 59);
         Assert.Equal(coins + GameManager.Instance.gameGetCoin, PlayerInfo.Instance.myData.myCoin);
+
+        Run("pointer TouchPanel up 360 320");
+        Player.isRushInvincible = true;
+        Fuel = 1f;
+        Spawn("FuelItem", Player.transform.position);
+        Run("wait 0.5");
+        Assert.Equal(1f, Fuel);
+        Run("wait 1.5");
+        Assert.Equal(13f, Fuel, 3);
     }
 
     [Fact]
@@ -189,5 +199,151 @@ public class PlayTests : GameTest
         Assert.True(oldManager == null);
         Assert.Contains("TitlePlayButton \"PLAY\": can press", screen);
         Assert.Contains("text CoinText: \"1,777\"", screen);
+    }
+
+    // Rules.
+
+    [Theory]
+    [InlineData(ESUBCANNON.NORMAL, 1f, 4f, 5f)]
+    [InlineData(ESUBCANNON.NORMAL, 14f, 4f, 15f)]
+    [InlineData(ESUBCANNON.RUSH, 1f, 4f, 3f)]
+    [InlineData(ESUBCANNON.RUSH, 5f, 4f, 6f)]
+    public void RefuellingIsCappedAtThePlanesMaximumAndHalvedForRush(ESUBCANNON plane, float start, float add, float expected)
+    {
+        Play(plane);
+        Fuel = start;
+        Player.AddFuel(add);
+        Assert.Equal(expected, Fuel, 3);
+    }
+
+    [Fact]
+    public void OnlyTheFirstOfTwoHitsCostsFuelAndADashTakesNone()
+    {
+        Play(ESUBCANNON.NORMAL);
+        Spawn("Enemy", Player.transform.position);
+        Spawn("EnemyBar", Player.transform.position);
+        Run("wait 1.5");
+        Assert.Equal(12f, Fuel, 3);
+        Player.isRushInvincible = true;
+        Spawn("Enemy", Player.transform.position);
+        Run("wait 0.1");
+        Assert.Equal(12f, Fuel, 3);
+    }
+
+    [Fact]
+    public void WeaponsChangeInSlotOrderAndThereIsNoneAfterTheLast()
+    {
+        Play(ESUBCANNON.NORMAL, ESUBCANNON.V, ESUBCANNON.RUSH);
+        Assert.True(Player.NextSubCannonOn());
+        Assert.Equal(ESUBCANNON.V, Player.currentSubCannon);
+        Assert.Equal(PlayerInfo.Instance.GetSubCannonFuel(ESUBCANNON.V), Fuel);
+        Assert.True(Player.NextSubCannonOn());
+        Assert.Equal(ESUBCANNON.RUSH, Player.currentSubCannon);
+        Assert.Equal(6f, Fuel);
+        Assert.False(Player.NextSubCannonOn());
+    }
+
+    [Theory]
+    [InlineData(EENEMYTYPE.NORMAL, 1, 1)]
+    [InlineData(EENEMYTYPE.NORMAL, 3, 2)]
+    [InlineData(EENEMYTYPE.NORMAL, 5, 3)]
+    [InlineData(EENEMYTYPE.NORMAL, 6, 4)]
+    [InlineData(EENEMYTYPE.FOLLOW, 6, 1)]
+    [InlineData(EENEMYTYPE.FOLLOW, 8, 2)]
+    [InlineData(EENEMYTYPE.FOLLOW, 11, 3)]
+    [InlineData(EENEMYTYPE.FOLLOW, 12, 4)]
+    public void EnemyRowsGrowWithTheLevel(EENEMYTYPE type, int level, int most)
+    {
+        Play(ESUBCANNON.NORMAL);
+        var spawner = EnemySpawnManager.Instance;
+        spawner.enemyLevel = level;
+        var list = (System.Collections.IList)Get(spawner, "spawnObjectList");
+        var seen = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 40; i++)
+        {
+            int before = list.Count;
+            typeof(EnemySpawnManager).GetMethod("Spawn", Any).Invoke(spawner, new object[] { 30f, type });
+            seen.Add(list.Count - before);
+            ObjectPoolManager.Instance.AllDisable();
+        }
+        Assert.Equal(most, seen.Count);
+        Assert.Contains(1, seen);
+        Assert.Contains(most, seen);
+    }
+
+    [Theory]
+    [InlineData(0, "BossDown BossExplosion")]
+    [InlineData(1, "BossDown BossExplosion BossDiagonal BossCross BossDirect")]
+    [InlineData(4, "BossDiagonal BossCross BossDirect BossLaser BossRadial BossDigDir")]
+    [InlineData(7, "BossDirect BossLaser BossRadial BossDigDir")]
+    public void TheBossPoolChangesWithEachStageAndABossBringsItsMusic(int bosses, string pool)
+    {
+        Play(ESUBCANNON.NORMAL);
+        var cam = GameManager.Instance.cameraTrans;
+        for (float y = 0; y <= (bosses == 0 ? 10 : 38 * bosses); y += 1f)
+        {
+            cam.position = new Vector3(0, y, -10);
+            Engine.Frame();
+        }
+        Run("wait 0.5");
+        Assert.Equal(pool, string.Join(" ", (System.Collections.Generic.List<string>)Get(EnemySpawnManager.Instance, "bossObjPoolName")));
+        Assert.Equal(bosses == 0 ? "bgm_ingame_normal" : "bgm_ingame_boss", BGMManager.Instance.GetComponent<AudioSource>().clip.name);
+        Assert.NotEmpty(Object.FindObjectsOfType<Map>());
+    }
+
+    [Theory]
+    [InlineData(1, false)]
+    [InlineData(5, false)]
+    [InlineData(5, true)]
+    public void AKillPaysCoinsByLevelDoubledWithCoinsX2(int level, bool x2)
+    {
+        if (x2) UnityEngine.Purchasing.UnityPurchasing.ApprovePurchase(IapManager.Instance.inapp_coinx2);
+        Play(ESUBCANNON.NORMAL);
+        long coins = PlayerInfo.Instance.myData.myCoin;
+        EnemySpawnManager.Instance.enemyLevel = level;
+        Spawn("Enemy", new Vector3(0, 20, 0)).GetComponent<EnemyHealth>().HitMe(1000f);
+        int step = (level / 2 + 1) * (x2 ? 2 : 1);
+        Assert.InRange(GameManager.Instance.gameGetCoin, 40 * step, 59 * step);
+        Assert.Equal(coins + GameManager.Instance.gameGetCoin, PlayerInfo.Instance.myData.myCoin);
+    }
+
+    [Fact]
+    public void TheScoreIsTenTimesTheCameraHeightAndKeptBelowZero()
+    {
+        Play(ESUBCANNON.NORMAL);
+        var cam = GameManager.Instance.cameraTrans;
+        cam.position = new Vector3(0, 12.35f, -10);
+        Engine.Frame();
+        Assert.Equal(123, GameManager.Instance.score);
+        cam.position = new Vector3(0, -3f, -10);
+        Engine.Frame();
+        Assert.Equal(123, GameManager.Instance.score);
+    }
+
+    [Fact]
+    public void TheScoreScreenOffersTwoThreeOrFourTimesTheRoundsCoins()
+    {
+        Play(ESUBCANNON.NORMAL);
+        GameManager.Instance.gameGetCoin = 100;
+        var scene = UIManager.Instance.GetComponentInChildren<ScoreScene>(true);
+        var seen = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 30; i++)
+        {
+            scene.gameObject.SetActive(true);
+            int m = scene.showADSGetCoin / 100;
+            Assert.Contains("\"GET " + (100 * m).ToString("N0") + " | x" + m + "\"", Run("show"));
+            seen.Add(m);
+            scene.gameObject.SetActive(false);
+        }
+        Assert.Equal(new[] { 2, 3, 4 }, new System.Collections.Generic.SortedSet<int>(seen));
+    }
+
+    [Fact]
+    public void TutorialPage3KeepsTheFirstPlaneSlotFromBeingClicked()
+    {
+        Run("wait 1.5", "click TitlePlayButton", "wait 3", "click Tutorial0NextButton", "click Tutorial1NextButton", "click Tutorial2NextButton");
+        Assert.Equal("cannot click PlaneSlot#0: disabled", Run("click PlaneSlot#0"));
+        Run("click Tutorial3NextButton");
+        Assert.Equal("clicked PlaneSlot#0", Run("click PlaneSlot#0"));
     }
 }
