@@ -1091,6 +1091,14 @@ public class UpgradeScene : MonoBehaviour
             powerLevelText.text = "Lv. " + data.level_power.ToString();
         }
 
+        if (data.level_max_fireNum == data.level_fireNum && data.level_max_fireNum != 0)
+        {
+            fireNumLevelText.text = "Lv. MAX";
+        }
+        else
+        {
+            fireNumLevelText.text = "Lv. " + data.level_fireNum.ToString();
+        }
     }
 
     void SetSubCannonUpgradeNextText(CannonData data)
