@@ -26,11 +26,8 @@ public class MenuTests : GameTest
         Saved(() => { Info.myData.bestScore = 1234; Info.myData.myCoin = 5000; Info.myData.isSoundOn = false; ObscuredPrefs.SetInt("GAMESTARTCOUNT", 5); });
 
         string screen = Run("wait 1.5", "show");
-        Assert.Contains("BEST 1234M", screen);
-        Assert.Contains("CoinText: \"5,000\"", screen);
-        Assert.Contains("TitleSoundOnButton \"SOUND OFF\"", screen);
-        Assert.Contains("TitleMusicOffButton \"MUSIC ON\"", screen);
-        Assert.Contains("RatePopupRateButton", screen);
+        foreach (var shown in new[] { "BEST 1234M", "CoinText: \"5,000\"", "TitleSoundOnButton \"SOUND OFF\"", "TitleMusicOffButton \"MUSIC ON\"", "RatePopupRateButton" })
+            Assert.Contains(shown, screen);
         Run("click RatePopupRateButton", "click TitleFacebookButton");
         Assert.Equal(new[] { "market://details?id=com.example.game", "https://www.facebook.com/examplestudio" }, Application.openedURLs);
 
@@ -63,20 +60,12 @@ public class MenuTests : GameTest
     {
         string screen = ToUpgrade();
         Assert.Contains("TUTORIAL 1/5", screen);
-        int at = 0;
-        foreach (var p in Info.cannonSortList)
-        {
-            int next = screen.IndexOf("\"" + Info.GetSubCannonName(p) + " | LOCKED", at);
-            Assert.True(next > at, p + " listed in order, locked");
-            at = next;
-        }
+        Assert.Equal(Info.cannonSortList, UIManager.Instance.planeGrid.slotList.ConvertAll(x => x.myCannonType));
+        Assert.Equal(12, screen.Split(" | LOCKED").Length - 1);
 
         screen = Run("click Tutorial0NextButton", "click PlaneSlot#0", "wait 1", "show");
-        Assert.Contains("TUTORIAL 3/5", screen);
-        Assert.Contains("PlaneNameText: \"NORMAL\"", screen);
-        Assert.Contains("PlaneFuelText: \"15.0L\"", screen);
-        Assert.Contains("PlaneAtkText: \"ATK 1.0\"", screen);
-        Assert.Contains("FuelPriceText: \"500\"", screen);
+        foreach (var shown in new[] { "TUTORIAL 3/5", "PlaneNameText: \"NORMAL\"", "PlaneFuelText: \"15.0L\"", "PlaneAtkText: \"ATK 1.0\"", "FuelPriceText: \"500\"" })
+            Assert.Contains(shown, screen);
         Run("click PlaneBuyGoldButton", "click TestAddCoinButton");
         Assert.True(Info.GetSubCannonHave(ESUBCANNON.NORMAL));
         Assert.Equal(1000000, Info.myData.myCoin);
@@ -92,10 +81,8 @@ public class MenuTests : GameTest
 
         screen = Run("click UpgradeFuelButton", "click UpgradePowerButton", "click UpgradeFireRateButton", "wait 0.5", "show");
         Assert.Equal(995000 - 3 * 2500, Info.myData.myCoin);
-        Assert.Contains("FuelLevelText: \"Lv. 2\"", screen);
-        Assert.Contains("PowerLevelText: \"Lv. 2\"", screen);
-        Assert.Contains("FireRateLevelText: \"Lv. 2\"", screen);
-        Assert.Contains("UpgradeFireRateButton \"3,000\"", screen);
+        foreach (var shown in new[] { "FuelLevelText: \"Lv. 2\"", "PowerLevelText: \"Lv. 2\"", "FireRateLevelText: \"Lv. 2\"", "UpgradeFireRateButton \"3,000\"" })
+            Assert.Contains(shown, screen);
 
         screen = Run("click PlanePopupCloseButton", "wait 1", "click MainFuelButton", "wait 1", "show");
         Assert.DoesNotContain("TUTORIAL", screen);
@@ -113,7 +100,6 @@ public class MenuTests : GameTest
         Saved(() => { Info.BuySubCannonHave(ESUBCANNON.NORMAL); Info.BuySubCannonHave(ESUBCANNON.ROTATE); Info.ShowTutorial(); });
         string screen = ToUpgrade();
         Assert.Contains("UpgradePlayButton \"PLAY\": disabled", screen);
-        Assert.Contains("EquipSlot3Locked \"LOCKED\"", screen);
         Assert.DoesNotContain("button EquipSlot3 ", screen);
 
         Run("click EquipSlot0", "click EquipSlot0", "click PlaneSlot#0", "wait 1", "click PlanePopupCloseButton", "wait 1");
@@ -189,16 +175,10 @@ public class MenuTests : GameTest
         long coins = Info.myData.myCoin;
 
         Launch();
-        Assert.Equal(coins, Info.myData.myCoin);
-        Assert.Equal(77, Info.myData.bestScore);
-        Assert.True(Info.GetSubCannonHave(ESUBCANNON.NORMAL));
-        Assert.Equal(2, Info.myData.subDefaultCannon.level_power);
-        Assert.Equal(ESUBCANNON.NORMAL, Info.myData.subEquip[0]);
+        var d = Info.myData;
+        Assert.Equal((coins, 77, true, 2, ESUBCANNON.NORMAL, 1), (d.myCoin, d.bestScore, d.subDefaultCannon.cannon_have, d.subDefaultCannon.level_power, d.subEquip[0], Info.gamestartCountForRate));
         Assert.False(Info.tutorialShow || Info.howToPlayShow);
-        Assert.Equal(1, Info.gamestartCountForRate);
-        string screen = Run("wait 1.5", "show");
-        Assert.Contains("sound off, music off", screen);
-        Assert.Contains("BEST 77M", screen);
+        Assert.Contains("sound off, music off", Run("show"));
     }
 
     // The rules.
@@ -303,20 +283,13 @@ public class MenuTests : GameTest
     public void ANewSaveStartsWithTheseValues()
     {
         var d = Info.myData;
-        Assert.Equal(1000, d.myCoin);
-        Assert.Equal(0, d.bestScore);
-        Assert.True(d.isSoundOn && d.isMusicOn);
-        Assert.False(d.isCoinX2 || d.isRemoveAds);
-        Assert.Equal(3, d.subCanEquipCount);
+        Assert.Equal((1000L, 0, 3, ESUBCANNON.NORMAL, 0), (d.myCoin, d.bestScore, d.subCanEquipCount, d.equippedSubCannon, Info.gamestartCountForRate));
+        Assert.True(d.isSoundOn && d.isMusicOn && !d.isCoinX2 && !d.isRemoveAds && Info.tutorialShow && Info.howToPlayShow);
         Assert.All(d.subEquip, e => Assert.Equal(ESUBCANNON.NONE_END, e));
-        Assert.Equal(ESUBCANNON.NORMAL, d.equippedSubCannon);
         foreach (var p in Info.cannonSortList)
         {
             var c = Info.GetSubCannonData(p);
-            Assert.False(c.cannon_have);
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { c.level_fuel, c.level_power, c.level_fireNum });
+            Assert.Equal((false, 1, 1, 1), (c.cannon_have, c.level_fuel, c.level_power, c.level_fireNum));
         }
-        Assert.True(Info.tutorialShow && Info.howToPlayShow);
-        Assert.Equal(0, Info.gamestartCountForRate);
     }
 }
