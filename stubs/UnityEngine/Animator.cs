@@ -4,12 +4,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public float normalizedTime { get; private set; }
-        public float length { get; private set; }
 
-        internal AnimatorStateInfo(float normalizedTime, float length)
+        internal AnimatorStateInfo(float normalizedTime)
         {
             this.normalizedTime = normalizedTime;
-            this.length = length;
         }
     }
 
@@ -23,7 +21,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo((Time.time - enabledAt) / stateLength, stateLength);
+            return new AnimatorStateInfo((Time.time - enabledAt) / stateLength);
         }
     }
 }

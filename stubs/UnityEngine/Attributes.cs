@@ -10,7 +10,7 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class PropertyAttribute : Attribute { public int order { get; set; } }
-    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public sealed class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute(float height) { this.height = height; } }
-    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height) { } }
+    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         private bool paused;
         private float startedAt;
         private float pausedAt;
-        private float oneShotUntil = float.MinValue;
 
         private float elapsed { get { return (paused ? pausedAt : Time.unscaledTime) - startedAt; } }
 
@@ -29,8 +28,7 @@ namespace UnityEngine
         {
             get
             {
-                bool main = playing && !paused && clip != null && (loop || elapsed < clip.length);
-                return main || Time.unscaledTime < oneShotUntil;
+                return playing && !paused && clip != null && (loop || elapsed < clip.length);
             }
         }
 
@@ -41,17 +39,10 @@ namespace UnityEngine
             startedAt = Time.unscaledTime;
         }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip != null)
-                oneShotUntil = Mathf.Max(oneShotUntil, Time.unscaledTime + clip.length);
-        }
-
         public void Stop()
         {
             playing = false;
             paused = false;
-            oneShotUntil = float.MinValue;
         }
 
         public void Pause()

@@ -234,7 +234,7 @@ namespace UnityEngine
                 Report(new InvalidOperationException("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"));
                 return null;
             }
-            var c = new Coroutine { owner = owner, method = method, root = routine };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool selfActive = true, keep;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object", false) { }
-        public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, Array.Exists(components, t => t == typeof(RectTransform)))
         {
             foreach (var t in components) AddComponent(t);
@@ -25,7 +23,6 @@ namespace UnityEngine
         }
 
         public Transform transform => tr;
-        public GameObject gameObject => this;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
 
@@ -53,7 +50,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
-        public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in comps) if (c is T t) l.Add(t); return l.ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); Collect(this, l, includeInactive); return l.ToArray(); }

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal float angVel, torque;
 
         public Vector2 velocity { get { return vel; } set { vel = value; } }
-        public float angularVelocity { get { return angVel; } set { angVel = value; } }
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -32,10 +31,9 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
-        internal Vector2 Center => transform.TransformPoint(offset);
+        internal Vector2 Center => transform.position;
         internal Vector2 Scale { get { var s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
     }
 
@@ -51,14 +49,7 @@ namespace UnityEngine
         internal Vector2 Half => Vector2.Scale(size, Scale) / 2;
     }
 
-    public class Collision2D
-    {
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-    }
+    public class Collision2D { }
 
     public static class Physics2D
     {
@@ -121,8 +112,8 @@ namespace UnityEngine
                 if (p.Value) { Tell(a, "OnTriggerEnter2D", b); Tell(b, "OnTriggerEnter2D", a); }
                 else
                 {
-                    Tell(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
-                    Tell(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                    Tell(a, "OnCollisionEnter2D", new Collision2D());
+                    Tell(b, "OnCollisionEnter2D", new Collision2D());
                 }
             }
             foreach (var p in contacts)

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public interface IStoreListener
     {
@@ -22,7 +22,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension { }
@@ -58,15 +57,8 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
-        {
-            this.id = id;
-            this.storeSpecificId = storeSpecificId;
-            this.type = type;
-        }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
@@ -87,8 +79,6 @@ namespace UnityEngine.Purchasing
                 products.Add(new Product(definition));
         }
 
-        public Product[] all { get { return products.ToArray(); } }
-
         public Product WithID(string id) { return products.Find(p => p.definition.id == id); }
     }
 
@@ -106,19 +96,12 @@ namespace UnityEngine.Purchasing
 
         public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(definitions); } }
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
+        public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            string storeId = id;
-            if (storeIDs != null)
-                foreach (var pair in storeIDs)
-                    if (pair.Key == GooglePlay.Name)
-                        storeId = pair.Value;
             definitions.RemoveAll(d => d.id == id);
-            definitions.Add(new ProductDefinition(id, storeId, type));
+            definitions.Add(new ProductDefinition(id));
             return this;
         }
 
@@ -126,8 +109,7 @@ namespace UnityEngine.Purchasing
 
         private class GooglePlayConfiguration : IGooglePlayConfiguration
         {
-            public string publicKey;
-            public void SetPublicKey(string key) { publicKey = key; }
+            public void SetPublicKey(string key) { }
         }
     }
 
@@ -179,8 +161,6 @@ namespace UnityEngine.Purchasing
                 else
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
-
-            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
 
             public T GetExtension<T>() where T : IStoreExtension { return (T)(IStoreExtension)this; }
 

@@ -19,23 +19,6 @@ namespace UnityEngine
 
         // Unity applies z, then x, then y.
         public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double r12 = 2 * (y * z - w * x), r02 = 2 * (x * z + w * y), r22 = 1 - 2 * (x * x + y * y);
-                double r10 = 2 * (x * y + w * z), r11 = 1 - 2 * (x * x + z * z), r20 = 2 * (x * z - w * y), r00 = 1 - 2 * (y * y + z * z);
-                double ex = Math.Asin(Math.Clamp(-r12, -1, 1)), ey, ez;
-                if (Math.Abs(r12) < 0.9999) { ey = Math.Atan2(r02, r22); ez = Math.Atan2(r10, r11); }
-                else { ey = Math.Atan2(-r20, r00); ez = 0; }
-                return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-            }
-            set { this = Euler(value); }
-        }
-
-        static float Deg(double rad) { double d = rad * 180 / Math.PI % 360; if (d < 0) d += 360; return d > 359.9999 ? 0 : (float)d; }
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
@@ -52,12 +35,6 @@ namespace UnityEngine
                 if (axis.sqrMagnitude < 1e-12f) axis = Vector3.Cross(from, Vector3.up);
             }
             return AngleAxis((float)(Math.Acos(d) * 180 / Math.PI), axis);
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
-            return d > 0.999999f ? 0 : (float)(Math.Acos(Math.Min(d, 1)) * 2 * 180 / Math.PI);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

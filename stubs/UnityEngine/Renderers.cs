@@ -21,7 +21,6 @@ namespace UnityEngine
         public bool isPlaying { get { return playing; } }
 
         public void Play() { playing = true; }
-        public void Stop() { playing = false; }
         public void Emit(int count) { particleCount += count; }
     }
 }

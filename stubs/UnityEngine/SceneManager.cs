@@ -4,24 +4,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
-        static Scene active = new Scene { buildIndex = -1, name = "" };
+        static Scene active = new Scene { buildIndex = -1 };
         static int pending = -1;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static void RegisterScene(int buildIndex, Action build) { builders[buildIndex] = build; }
-        public static Scene GetActiveScene() => active;
 
         // Inside a frame the load happens at its end, as in Unity; from the host it happens at once.
         public static void LoadScene(int sceneBuildIndex)
@@ -42,7 +40,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var g in Engine.objects.ToArray())
                 if (!g.destroyed && g.transform.parent == null && !g.keep) Engine.DestroyNow(g);
-            active = new Scene { buildIndex = index, name = "Scene" + index };
+            active = new Scene { buildIndex = index };
             Engine.suspend++;
             try { builders[index](); }
             finally { Engine.suspend--; }
@@ -57,7 +55,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             pending = -1;
-            active = new Scene { buildIndex = -1, name = "" };
+            active = new Scene { buildIndex = -1 };
             if (sceneLoaded == null) return;
             foreach (Action<Scene, LoadSceneMode> d in sceneLoaded.GetInvocationList())
                 if (d.Target is Object) sceneLoaded -= d;

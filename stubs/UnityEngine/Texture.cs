@@ -5,16 +5,14 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4 }
 
     public struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
 
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
@@ -24,9 +22,6 @@ namespace UnityEngine
     {
         [SerializeField] protected int m_Width;
         [SerializeField] protected int m_Height;
-
-        public int width { get { return m_Width; } }
-        public int height { get { return m_Height; } }
     }
 
     public class Texture2D : Texture
@@ -104,13 +99,11 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite { rect = rect };
         }
     }
 }

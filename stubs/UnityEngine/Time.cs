@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float unscaledTime => (float)unscaledNow;
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup => (float)unscaledNow;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform and RectTransform: a hierarchy with local and world placement (engine not available here).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 localPos;
         internal Quaternion localRot = Quaternion.identity;
@@ -15,7 +14,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -27,11 +25,9 @@ namespace UnityEngine
             get { return parentTr == null ? localRot : parentTr.rotation * localRot; }
             set { localRot = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale => parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl);
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
@@ -49,8 +45,8 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
         public Transform root { get { var t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
-
         public void SetParent(Transform p) => SetParent(p, true);
+
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentTr) return;
@@ -92,7 +88,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentTr == null) return;
@@ -114,8 +109,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) => Find(n);
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform

@@ -9,14 +9,12 @@ namespace UnityEngine
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             bytes = new byte[0];
             try
             {
