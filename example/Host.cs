@@ -76,10 +76,10 @@ public class Host
         {
             string why = Blocker(g);
             if (why != null) return "cannot touch " + id + ": " + why;
-            foreach (var h in g.GetComponents<IPointerDownHandler>()) { h.OnPointerDown(data); n++; }
+            foreach (var h in g.GetComponents<IPointerDownHandler>()) { Safely(() => h.OnPointerDown(data)); n++; }
         }
-        else if (phase == "drag") foreach (var h in g.GetComponents<IDragHandler>()) { h.OnDrag(data); n++; }
-        else if (phase == "up") foreach (var h in g.GetComponents<IPointerUpHandler>()) { h.OnPointerUp(data); n++; }
+        else if (phase == "drag") foreach (var h in g.GetComponents<IDragHandler>()) { Safely(() => h.OnDrag(data)); n++; }
+        else if (phase == "up") foreach (var h in g.GetComponents<IPointerUpHandler>()) { Safely(() => h.OnPointerUp(data)); n++; }
         else return Usage;
         if (n == 0) return id + " takes no pointer " + phase;
         // Three frames, so that at least two physics steps see the pointer (the drag icon's trigger, then its pick).
@@ -117,7 +117,14 @@ public class Host
 
     static void Changed(Component c)
     {
-        if (Scene0.Edited.TryGetValue(c, out var handler)) handler();
+        if (Scene0.Edited.TryGetValue(c, out var handler)) Safely(handler);
+    }
+
+    // As Unity's event system does, an exception in a script's input handler is logged and the game goes on.
+    static void Safely(Action handler)
+    {
+        try { handler(); }
+        catch (Exception e) { Engine.Report(e); }
     }
 
     static string CantPress(GameObject g, Selectable s)

@@ -11,6 +11,7 @@ public class BGMManager : MonoBehaviour
     [SerializeField] private AudioClip[] clips = null;
     private AudioSource audioSource;
     private bool isPaused;
+    private bool isFading;
     private float volume = 1f;
 
     public float masterVolume
@@ -33,6 +34,7 @@ public class BGMManager : MonoBehaviour
     public void PlayBGM(string clipName)
     {
         StopAllCoroutines();
+        isFading = false;
         isPaused = false;
         audioSource.clip = FindClip(clipName);
         audioSource.volume = volume;
@@ -43,6 +45,7 @@ public class BGMManager : MonoBehaviour
     {
         // A running fade would otherwise start its track while music is off.
         StopAllCoroutines();
+        isFading = false;
         if (audioSource.isPlaying)
         {
             audioSource.Pause();
@@ -67,7 +70,8 @@ public class BGMManager : MonoBehaviour
     public void CrossFadeBGM(string clipName, float duration)
     {
         AudioClip clip = FindClip(clipName);
-        if (audioSource.clip == clip && audioSource.isPlaying)
+        // While a fade toward another track runs, the old one still plays.
+        if (audioSource.clip == clip && audioSource.isPlaying && !isFading)
             return;
 
         StopAllCoroutines();
@@ -80,6 +84,7 @@ public class BGMManager : MonoBehaviour
     /// </summary>
     private IEnumerator CrossFade(AudioClip clip, float duration)
     {
+        isFading = true;
         float startVolume = audioSource.volume;
         for (float t = 0f; t < duration; t += Time.unscaledDeltaTime)
         {
@@ -90,6 +95,7 @@ public class BGMManager : MonoBehaviour
         isPaused = false;
         audioSource.clip = clip;
         audioSource.Play();
+        isFading = false;
         for (float t = 0f; t < duration; t += Time.unscaledDeltaTime)
         {
             audioSource.volume = Mathf.Lerp(0f, volume, t / duration);

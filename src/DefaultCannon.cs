@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The weapon of one kind of plane: while firing it shoots a projectile along its up axis every
-/// fireInterval seconds, with that plane's damage. The RUSH plane also dashes the player.
+/// fireInterval seconds divided by that plane's fire-rate level, with that plane's damage. The RUSH
+/// plane also dashes the player.
 /// </summary>
 public class DefaultCannon : Cannon
 {
@@ -20,7 +21,8 @@ public class DefaultCannon : Cannon
 		if (!isFiring || Time.time < nextFireTime)
 			return;
 
-		nextFireTime = Time.time + fireInterval;
+		// Fire rate: the interval is divided by the plane's fire-rate level.
+		nextFireTime = Time.time + fireInterval / PlayerInfo.Instance.GetSubCannonData(cannonType).level_fireNum;
 		Fire();
 	}
 

@@ -19,6 +19,11 @@ public class EnemyBoss : MonoBehaviour
 
     public void Die()
     {
+        // Not after game over: a boss left alive dies then too, and the title track must stay.
+        if (PlayerInfo.Instance.myData.isMusicOn && GameManager.Instance.isGameStart)
+        {
+            BGMManager.Instance.CrossFadeBGM("bgm_ingame_normal", 0.3f);
+        }
         StartCoroutine(DieCoroutine());
     }
 

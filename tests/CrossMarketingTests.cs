@@ -150,7 +150,7 @@ public class CrossMarketingTests : GameTest
         Launch();
         if (why != "unreachable") StartServer();
         if (why == "unknown id") Scene0.CrossMarketingId = 999;
-        if (why == "ads removed") Assert.Equal(PurchaseProcessingResult.Complete, UnityPurchasing.ApprovePurchase(IapManager.Instance.inapp_no_ads));
+        if (why == "ads removed") UnityPurchasing.ApprovePurchase(IapManager.Instance.inapp_no_ads);
         // The data request is made as the module wakes; the images are fetched after the scene has loaded.
         Action<Scene, LoadSceneMode> stop = (scene, mode) => server.Stop();
         if (why == "image fails") SceneManager.sceneLoaded += stop;

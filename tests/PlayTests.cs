@@ -181,12 +181,26 @@ public class PlayTests : GameTest
         Assert.Contains("input ProjectileLiveTimeInput \"1\"", screen);
         Assert.Contains("toggle ControlToggle on", screen);
 
-        Run("type MaxSpeedInput 3", "type ForcePowerInput 120", "type ProjectileLiveTimeInput 0.5", "click ControlToggle", "click TuningCloseButton");
+        Run("type MaxSpeedInput 3", "type ForcePowerInput 120", "type ProjectileLiveTimeInput 0.5", "type MaxSpeedInput abc", "click ControlToggle", "click TuningCloseButton");
         Assert.Equal(3f, Player.maxSpeed);
         Assert.Equal(120f, Player.addForcePower);
         Assert.Equal(0.5f, Player.subNormalObj.GetComponentInChildren<DefaultCannon>(true).projectileLiveTime);
         Run("pointer TouchPanel down 360 320", "pointer TouchPanel drag 360 440", "wait 0.5");
         Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y > 3f);
+    }
+
+    [Fact]
+    public void AHigherFireRateLevelFiresMoreShotsInTheSameTime()
+    {
+        int[] shots = new int[2];
+        for (int i = 0; i < 2; i++)
+        {
+            if (i == 1) PlayerInfo.Instance.UpgradeSubCannonFireRate(ESUBCANNON.NORMAL);
+            Play(ESUBCANNON.NORMAL);
+            Run("click HowToPlayCloseButton", "pointer TouchPanel down 360 320", "wait 0.9");
+            shots[i] = Object.FindObjectsOfType<Projectile>().Length;
+        }
+        Assert.Equal(2 * shots[0], shots[1]);
     }
 
     [Fact]
@@ -289,6 +303,31 @@ public class PlayTests : GameTest
         Assert.Equal(pool, string.Join(" ", (System.Collections.Generic.List<string>)Get(EnemySpawnManager.Instance, "bossObjPoolName")));
         Assert.Equal(bosses == 0 ? "bgm_ingame_normal" : "bgm_ingame_boss", BGMManager.Instance.GetComponent<AudioSource>().clip.name);
         Assert.NotEmpty(Object.FindObjectsOfType<Map>());
+        foreach (var boss in Object.FindObjectsOfType<EnemyBoss>())
+            boss.GetComponent<EnemyHealth>().HitMe(float.MaxValue);
+        Run("wait 0.5");
+        Assert.Equal("bgm_ingame_normal", BGMManager.Instance.GetComponent<AudioSource>().clip.name);
+    }
+
+    [Theory]
+    [InlineData(false, "bgm_ingame_normal")]
+    [InlineData(true, "bgm_main")]
+    public void ABossKilledAsItAppearsOrLeftAtGameOverLeavesTheRightTrack(bool gameOver, string track)
+    {
+        Play(ESUBCANNON.NORMAL);
+        var cam = GameManager.Instance.cameraTrans;
+        for (float y = 0; Object.FindObjectsOfType<EnemyBoss>().Length == 0; y += 1f)
+        {
+            cam.position = new Vector3(0, y, -10);
+            Engine.Frame();
+        }
+        var boss = Object.FindObjectsOfType<EnemyBoss>()[0];
+        if (gameOver) Run("key A");
+        else boss.GetComponent<EnemyHealth>().HitMe(float.MaxValue);
+        // A boss left at game over dies 2.5 s later, before the score screen (at 4 s) plays the title track again.
+        Run("wait 3.5");
+        Assert.True((bool)Get(boss.GetComponent<Enemy>(), "isDie"));
+        Assert.Equal(track, BGMManager.Instance.GetComponent<AudioSource>().clip.name);
     }
 
     [Theory]

@@ -225,8 +225,7 @@ namespace Percent
 
         bool didCrossMarketingIDSet()
         {
-            // id is never assigned in the code shown here, so this check depends on something else
-            // setting it.
+            // id is set in the scene; -1 means none was.
             if (id.Equals(-1))
             {
                 return false;

@@ -220,7 +220,7 @@ namespace UnityEngine
         }
 
         // As Unity does, an exception in a script is logged and the loop goes on; tests can read Engine.errors.
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             errors.Add(e);
             Console.Out.WriteLine("Error: " + e);

@@ -14,10 +14,15 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveAllListeners() { calls.Clear(); }
 
+        // As Unity's event system does, an exception in a listener is logged and the game goes on.
         public void Invoke()
         {
-            foreach (UnityAction call in calls.ToArray())
-                call();
+            try
+            {
+                foreach (UnityAction call in calls.ToArray())
+                    call();
+            }
+            catch (System.Exception e) { Engine.Report(e); }
         }
     }
 }
