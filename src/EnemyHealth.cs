@@ -36,6 +36,10 @@ public class EnemyHealth : MonoBehaviour
 
     public void HitMe( float damage )
     {
+        // A dead enemy takes no more hits, so its coins are paid once.
+        if(myHp <= 0)
+            return;
+
         myHp -= damage;
         
         // Damage can push hp below zero, so the bar ratio is clamped.

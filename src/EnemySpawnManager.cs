@@ -354,9 +354,8 @@ public class EnemySpawnManager : MonoBehaviour
 			break;
 		}
 
-		ObjectPoolManager.TryGetNextObject(poolName, pos, rot, out newObj);
-		// This adds newObj even when the pool gave none, so the list can hold nulls.
-		spawnObjectList.Add(newObj);
+		if(ObjectPoolManager.TryGetNextObject(poolName, pos, rot, out newObj))
+			spawnObjectList.Add(newObj);
 	}
 
 	/// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class myColor
 {
-    const float multiple = 0.0039f; //이걸 곱해줘야 255 -> 1; 이렇게 표기가 됨.
+    const float multiple = 1f / 255f; //이걸 곱해줘야 255 -> 1; 이렇게 표기가 됨.
 
     /// <summary>
     /// Channels are given as 0-255 values. Alpha defaults to opaque.

@@ -764,6 +764,7 @@ public class PlayerInfo : MonoBehaviour
         {
             myData.cannonDefault.level_liveTime = myData.cannonDefault.level_max_liveTime;
         }
+        SaveData();
     }
     public void UpgradeMainCannonFireRate()
     {

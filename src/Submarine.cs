@@ -299,6 +299,7 @@ public class Submarine : MonoBehaviour
 		selectSubNum = 0;
 		fuelNow = fuelMax;
 		UIManager.Instance.SetFuelGaugeFillAmount(fuelNow / fuelMax);
+		prevColor = UIManager.Instance.fuelParticleSystem.startColor;
 
 		isDie = false;
 		transform.position = new Vector3(0, 1, 0);

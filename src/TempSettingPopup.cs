@@ -58,8 +58,7 @@ public class TempSettingPopup : MonoBehaviour
 
 	public void SetProjectileLiveTime()
 	{
-		// Requires the player as well as the cannon, although only the cannon is written.
-		if (player != null && dc)
+		if (dc)
 		{
 			dc.projectileLiveTime = float.Parse(toosacheLiveTime.text);
 		}	

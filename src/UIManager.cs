@@ -209,8 +209,8 @@ public class UIManager : MonoBehaviour
     {
         AudioManager.PlayButtonClick();
 
-        // Only the second callback quits the application. The first one only closes the dialog.
-        MobileNativePopups.OpenAlertDialog(string.Empty, string.Empty, "Yes", "No", () => { }, () => { Application.Quit(); });
+        // "Yes" quits the application; "No" only closes the dialog.
+        MobileNativePopups.OpenAlertDialog(string.Empty, string.Empty, "Yes", "No", () => { Application.Quit(); }, () => { });
     }
 
     private void OnEnable()

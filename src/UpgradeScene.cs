@@ -241,6 +241,7 @@ public class UpgradeScene : MonoBehaviour
     /// </summary>
     public void MainFuelUpgradeOn()//연료 강화창 팝업
     {
+        isSubCannon = false;
         SetUpgradeMainInfomation();
         ImageGridOff();
         subCannonNameText.text = "MAIN CANNON";
@@ -281,11 +282,15 @@ public class UpgradeScene : MonoBehaviour
     public void UpgradeMainFuel() //UPGRADE (연료강화버튼 누를 때)
     {
         // The cached price is taken only when it has been computed (it is not -1) and is
-        // affordable, and the upgrade call below runs either way. The level is raised before the
-        // labels refresh so that they show the new level.
+        // affordable; otherwise nothing is upgraded. The level is raised before the labels
+        // refresh so that they show the new level.
         if (mainFuelPrice != -1 && mainFuelPrice <= PlayerInfo.Instance.myData.myCoin)
         {
             PlayerInfo.Instance.AddCoin(-mainFuelPrice);
+        }
+        else
+        {
+            return;
         }
 
 
@@ -373,7 +378,7 @@ public class UpgradeScene : MonoBehaviour
 
     public void UpgradePower()//공격 력 강화
     {
-        var cannonData = PlayerInfo.Instance.GetSubCannonData(selectedSubCannon);
+        var cannonData = isSubCannon ? PlayerInfo.Instance.GetSubCannonData(selectedSubCannon) : PlayerInfo.Instance.myData.cannonDefault;
         if (cannonData.level_power >= cannonData.level_max_power && cannonData.level_max_power != 0)
         {
             return;
@@ -387,8 +392,8 @@ public class UpgradeScene : MonoBehaviour
         }
 
 
-        // isSubCannon is set only by UpgradeModeOn, so power goes to the main cannon or to the
-        // selected side cannon depending on how the popup was last opened.
+        // isSubCannon is set when a popup opens, so power goes to the main cannon or to the
+        // selected side cannon depending on which popup was opened last.
         if (isSubCannon)
         {
             PlayerInfo.Instance.UpgradeSubCannonPower(selectedSubCannon);
@@ -413,6 +418,12 @@ public class UpgradeScene : MonoBehaviour
 
     public void UpgradeLiveTime()//공격 지속 시간 강화
     {
+        var cannonData = isSubCannon ? PlayerInfo.Instance.GetSubCannonData(selectedSubCannon) : PlayerInfo.Instance.myData.cannonDefault;
+        if (cannonData.level_liveTime >= cannonData.level_max_liveTime && cannonData.level_max_liveTime != 0)
+        {
+            return;
+        }
+
         if (durationPrice != -1 && durationPrice <= PlayerInfo.Instance.myData.myCoin)
         {
             PlayerInfo.Instance.AddCoin(-durationPrice);
@@ -435,7 +446,7 @@ public class UpgradeScene : MonoBehaviour
 
     public void UpgradeFireRateTime()//공격 시전 세기
     {
-        var cannonData = PlayerInfo.Instance.GetSubCannonData(selectedSubCannon);
+        var cannonData = isSubCannon ? PlayerInfo.Instance.GetSubCannonData(selectedSubCannon) : PlayerInfo.Instance.myData.cannonDefault;
         if (cannonData.level_fireNum >= cannonData.level_max_fireNum && cannonData.level_max_fireNum != 0)
         {
             return;
@@ -928,15 +939,16 @@ public class UpgradeScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Fuel, power and fire rate all use the same price curve from the same CannonData and differ
-    /// only in which level feeds it. The computed prices are cached in subFuelPrice, powerPrice and
-    /// firenumPrice, and the upgrade handlers deduct those cached values. This must run after any
-    /// level or coin change, or the handlers deduct a stale price.
+    /// Fuel, power, fire rate and life time all use the same price curve from the same CannonData
+    /// and differ only in which level feeds it. The computed prices are cached in subFuelPrice,
+    /// powerPrice, firenumPrice and durationPrice, and the upgrade handlers deduct those cached
+    /// values. This must run after any level or coin change, or the handlers deduct a stale price.
     /// </summary>
     void SetSubCannonPriceText(CannonData data)
     {
         int startPrice = data.startPrice;
         int intervalPrice = data.intervalPrice;
+        durationPrice = PriceCalculate(data.level_liveTime, data.intervalPricePlusNum, data.intervalPrice, data.intervalPriceMultiple, data.startPrice);
 
         // A max level of 0 means no cap, so "MAX" is shown only when a nonzero cap has been
         // reached. The cached price is then left at its previous value.

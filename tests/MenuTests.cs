@@ -35,6 +35,8 @@ public class MenuTests : GameTest
         Assert.DoesNotContain("RatePopup", Run("wait 1.5", "show"));
         Assert.Contains("[Yes] [No]", Run("key Escape", "show"));
         Run("dialog No");
+        Assert.False(Application.quitRequested);
+        Run("key Escape", "dialog Yes");
         Assert.True(Application.quitRequested);
     }
 
@@ -92,6 +94,9 @@ public class MenuTests : GameTest
         Assert.Equal(987500 - 500, Info.myData.myCoin);
         Assert.Contains("FuelLevelText: \"Lv. 2\"", screen);
         Assert.Contains("FuelPriceText: \"600\"", screen);
+        Info.myData.myCoin = 599;
+        Run("click MainFuelUpgradeButton");
+        Assert.Equal((599L, 2), (Info.myData.myCoin, Info.myData.cannonDefault.level_fuel));
     }
 
     [Fact]

@@ -248,7 +248,10 @@ public class PlayTests : GameTest
     public void WeaponsChangeInSlotOrderAndThereIsNoneAfterTheLast()
     {
         Play(ESUBCANNON.NORMAL, ESUBCANNON.V, ESUBCANNON.RUSH);
+        var fuelColor = UIManager.Instance.fuelParticleSystem.startColor;
         Assert.True(Player.NextSubCannonOn());
+        Run("wait 0.1");
+        Assert.Equal(fuelColor, UIManager.Instance.fuelParticleSystem.startColor);
         Assert.Equal(ESUBCANNON.V, Player.currentSubCannon);
         Assert.Equal(PlayerInfo.Instance.GetSubCannonFuel(ESUBCANNON.V), Fuel);
         Assert.True(Player.NextSubCannonOn());
@@ -340,7 +343,10 @@ public class PlayTests : GameTest
         Play(ESUBCANNON.NORMAL);
         long coins = PlayerInfo.Instance.myData.myCoin;
         EnemySpawnManager.Instance.enemyLevel = level;
-        Spawn("Enemy", new Vector3(0, 20, 0)).GetComponent<EnemyHealth>().HitMe(1000f);
+        var health = Spawn("Enemy", new Vector3(0, 20, 0)).GetComponent<EnemyHealth>();
+        // Two bullets in one step: only the first kills and pays.
+        health.HitMe(1000f);
+        health.HitMe(1000f);
         int step = (level / 2 + 1) * (x2 ? 2 : 1);
         Assert.InRange(GameManager.Instance.gameGetCoin, 40 * step, 59 * step);
         Assert.Equal(coins + GameManager.Instance.gameGetCoin, PlayerInfo.Instance.myData.myCoin);

@@ -60,7 +60,7 @@ namespace Percent
         private int levelOfCallShow = -1;
         private int currentLevel = -2;
         private int cacheFrameRate = 60;
-        private bool animationMode = true;
+        private bool animationMode;
         private bool isRetensionEnoughAtLaunch;
         #endregion // Variables
 
@@ -150,6 +150,7 @@ namespace Percent
 				{
 					cacheFrameRate = Application.targetFrameRate;
 					Application.targetFrameRate = 60;
+					animationMode = true;
 					animManager.playShowAnimation();
 				}
 				else
@@ -418,6 +419,7 @@ namespace Percent
 
         void OnDestroy()
         {
+			SceneManager.sceneLoaded -= OnLevelWasLoaded_V_5_4_0;
 			// Restores the frame rate changed in playShowAnimation.
 			if (animationMode)
 			{
