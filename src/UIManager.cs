@@ -355,12 +355,12 @@ public class UIManager : MonoBehaviour
     public void OpenRate()
     {
         AudioManager.PlayButtonClick();
-        Unity.Lang.Utils.isC4NOP("market://details?id=com.example.game");
+        Application.OpenURL("market://details?id=com.example.game");
     }
     public void OpenFaceBook()
     {
         AudioManager.PlayButtonClick();
-        Unity.Lang.Utils.isC4NOP("https://www.facebook.com/examplestudio");
+        Application.OpenURL("https://www.facebook.com/examplestudio");
     }
     #endregion
 

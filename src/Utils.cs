@@ -11,13 +11,5 @@ namespace Unity.Lang
         {
             return PlayerInfo.Instance.myData.isRemoveAds;
         }
-
-        /// <summary>
-        /// Opens an address: the rate, Facebook and store pages.
-        /// </summary>
-        public static void isC4NOP(string url)
-        {
-            Application.OpenURL(url);
-        }
     }
 }

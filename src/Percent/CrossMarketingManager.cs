@@ -194,7 +194,7 @@ namespace Percent
 
 		private void goMarket(String marketUrl)
 		{
-            Unity.Lang.Utils.isC4NOP(marketUrl);
+            Application.OpenURL(marketUrl);
 		}
 		#endregion // Event Handler
 
