@@ -281,25 +281,25 @@ public class EnemySpawnManager : MonoBehaviour
 			SpawnEnemy(type, pos, Quaternion.identity, out newObj);
 			if(newObj != null)
 			{
-				Enemy evt = newObj.GetComponent<Enemy>();
+				Enemy enemy = newObj.GetComponent<Enemy>();
 
-				if(evt)
-					evt.SpawnSetting();
+				if(enemy)
+					enemy.SpawnSetting();
 
-				// This dereferences evt after the null test, so every pooled enemy prefab needs an
+				// This dereferences enemy after the null test, so every pooled enemy prefab needs an
 				// Enemy component.
-				if(evt.myEnemyType == EENEMYTYPE.NORMAL)
+				if(enemy.myEnemyType == EENEMYTYPE.NORMAL)
 				{
 					float rand = Random.Range(0.4f, 1.5f);
 					newObj.transform.localScale= new Vector3(rand,rand,rand);
-					evt.SetHp(7 * enemyLevel);
+					enemy.SetHp(7 * enemyLevel);
 				}
-				else if(evt.myEnemyType == EENEMYTYPE.FOLLOW)
+				else if(enemy.myEnemyType == EENEMYTYPE.FOLLOW)
 				{
 					float rand = 0.4f;
 					newObj.transform.localScale= new Vector3(rand,rand,rand);
 					// Followers get half of normal health, for example 14 at level 4.
-					evt.SetHp(7 * enemyLevel * 0.5f);
+					enemy.SetHp(7 * enemyLevel * 0.5f);
 				}
 			}
 		}

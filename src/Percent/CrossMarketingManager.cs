@@ -142,11 +142,11 @@ namespace Percent
         void playShowAnimation()
         {
                 int THRESHOLD_FOR_ONE_FRAME_GAP = 50;
-                // Despite the name, this is frames per second: a 0.02s deltaTime gives 50.
-                float frameGapInMilliseccond = 1.0f / Time.deltaTime;
+                // A 0.02s deltaTime gives 50.
+                float framesPerSecond = 1.0f / Time.deltaTime;
 				// At 50 fps or more the full animation plays at 60 fps and the old frame rate is
 				// cached; slower devices jump straight to the end state.
-				if (frameGapInMilliseccond >= THRESHOLD_FOR_ONE_FRAME_GAP)
+				if (framesPerSecond >= THRESHOLD_FOR_ONE_FRAME_GAP)
 				{
 					cacheFrameRate = Application.targetFrameRate;
 					Application.targetFrameRate = 60;
