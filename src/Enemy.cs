@@ -87,7 +87,7 @@ public class Enemy : MonoBehaviour
 
         while (true)
         {
-            Vector2 worldToScreenPos = (Vector2)cashCamera.WorldToScreenPoint(transform.position + new Vector3(0, -1.5f, 0));
+            Vector2 worldToScreenPos = cashCamera.WorldToScreenPoint(transform.position + new Vector3(0, -1.5f, 0));
 
             if (worldToScreenPos.y > cashCamera.pixelHeight)
             {
@@ -209,11 +209,10 @@ public class Enemy : MonoBehaviour
         yield return wait;
 
         Camera camera = Camera.main;
-        Transform trans = this.transform;
 
         while (true)
         {
-            Vector2 screenPos = (Vector2)camera.WorldToScreenPoint(trans.position);
+            Vector2 screenPos = camera.WorldToScreenPoint(transform.position);
             // Recycles the enemy once it is 200 pixels below the bottom of the screen.
             if (screenPos.y + 200 < 0)
             {

@@ -273,12 +273,11 @@ public class EnemySpawnManager : MonoBehaviour
 			}while(overlapCheck.Contains(result));
 
 			overlapCheck.Add(result);
-			EENEMYTYPE type = enemyType;
 
 			float yOffset = Random.Range(-offsetY, offsetY);
 			Vector3 pos = new Vector3(posX[result] + Random.Range(-0.25f, 0.25f), yOffset + y, 0 );
 			GameObject newObj = null;
-			SpawnEnemy(type, pos, Quaternion.identity, out newObj);
+			SpawnEnemy(enemyType, pos, Quaternion.identity, out newObj);
 			if(newObj != null)
 			{
 				Enemy enemy = newObj.GetComponent<Enemy>();

@@ -11,8 +11,7 @@ public static class myColor
     /// </summary>
     public static Color GetColor(int r, int g, int b, int a = 255)
     {
-        Color newColor = new Color(r * multiple, g * multiple, b * multiple, a * multiple);
-        return newColor;
+        return new Color(r * multiple, g * multiple, b * multiple, a * multiple);
     }
 
 
@@ -34,7 +33,7 @@ public static class myColor
         {
             // This is the width of one segment. With 8 colours it is 1/7 ≈ 0.143, so t 0.5 gives q
             // 3 and a blend ratio of 0.5 between colours 3 and 4.
-            float gradient = (1) / (float)(max - 1);
+            float gradient = 1 / (float)(max - 1);
             float remain = t % gradient;
             float lerpRatio = remain / gradient;
             int q = 0;

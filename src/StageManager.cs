@@ -120,10 +120,6 @@ public class StageManager : MonoBehaviour {
                             break;
                     }
 
-                    if (newObj != null) {
-                        Map map = newObj.GetComponent<Map>();
-                    }
-
                     // The target advances even when nothing was instantiated, keeping the 5-unit
                     // spacing.
                     targetPosY += 5;

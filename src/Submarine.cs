@@ -655,7 +655,6 @@ public class Submarine : MonoBehaviour
 		// maxSpeed.
 		maxSpeed = 999999f;
 		float totalTime = 0;
-		float dura = duration;
 
 		WaitForFixedUpdate wait = new WaitForFixedUpdate();
 		yield return wait;
@@ -665,7 +664,7 @@ public class Submarine : MonoBehaviour
 			rigidbody2D.velocity = rigidbody2D.velocity.normalized * 7f;
 
 			totalTime += Time.fixedDeltaTime;
-			if (totalTime >= dura)
+			if (totalTime >= duration)
 			{
 				break;
 			}

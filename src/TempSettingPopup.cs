@@ -28,11 +28,11 @@ public class TempSettingPopup : MonoBehaviour
 			playerMaxSpeed.text = player.maxSpeed.ToString();
 			playerForcePower.text = player.addForcePower.ToString();
 		}
-		if ((bool)dc) 
+		if (dc) 
 		{
 			toosacheLiveTime.text = dc.projectileLiveTime.ToString();
 		}
-		if ((bool)pad)
+		if (pad)
 		{
 			controlToggle.isOn = pad.isReverse;
 		}
@@ -66,7 +66,7 @@ public class TempSettingPopup : MonoBehaviour
 
 	public void SetControlToggle()
 	{
-		if ((bool)pad)
+		if (pad)
 		{
 			pad.isReverse = controlToggle.isOn;
 		}

@@ -523,13 +523,13 @@ public class UIManager : MonoBehaviour
         if (Utils.isC4Mod())
         {
             topUITrans.anchoredPosition3D = new Vector3(0, 0, 0f);
-            target.anchoredPosition3D = new Vector3(-326, 851.4f + 0f, 0);
+            target.anchoredPosition3D = new Vector3(-326, 851.4f, 0);
         }
 
         else
         {
             topUITrans.anchoredPosition3D = new Vector3(0, -180f, 0f);
-            target.anchoredPosition3D = new Vector3(-326, 651.4f + 0f, 0);
+            target.anchoredPosition3D = new Vector3(-326, 651.4f, 0);
         }
 
 
@@ -583,9 +583,7 @@ public class UIManager : MonoBehaviour
             StopCoroutine("BlinkFuelGauge");
             fuelGaugeTopImage.color = myColor.GetColor(0, 255, 137, 255);
 
-            var color = myColor.GetColor(0, 255, 137, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(0, 255, 137, 255);
         }
 
         // The blink starts only when the ratio crosses 0.15 going down. For example, 0.16 to 0.14
@@ -621,49 +619,37 @@ public class UIManager : MonoBehaviour
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(228, 0, 18, 255), 0.2f);
 
-            var color = myColor.GetColor(228, 0, 18, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(228, 0, 18, 255);
         }
         yield return wait;
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(0, 255, 137, 255), 0.2f);
 
-            var color = myColor.GetColor(0, 255, 137, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(0, 255, 137, 255);
         }
         yield return wait;
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(228, 0, 18, 255), 0.2f);
 
-            var color = myColor.GetColor(228, 0, 18, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(228, 0, 18, 255);
         }
         yield return wait;
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(0, 255, 137, 255), 0.2f);
 
-            var color = myColor.GetColor(0, 255, 137, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(0, 255, 137, 255);
         }
         yield return wait;
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(228, 0, 18, 255), 0.2f);
 
-            var color = myColor.GetColor(228, 0, 18, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(228, 0, 18, 255);
         }
         yield return wait;
         {
             fuelGaugeTopImage.DOColor(myColor.GetColor(0, 255, 137, 255), 0.2f);
 
-            var color = myColor.GetColor(0, 255, 137, 255);
-
-            ps.startColor = color;
+            ps.startColor = myColor.GetColor(0, 255, 137, 255);
         }
         yield return new WaitForSeconds(0.2f);
         warningObj.SetActive(false);

@@ -191,8 +191,7 @@ public class UpgradeScene : MonoBehaviour
         SetUpgradeInfomation(selectedSubCannon);
         ImageGridOn();
 
-        string subCannonName = PlayerInfo.Instance.GetSubCannonName(selectedSubCannon);
-        subCannonNameText.text = subCannonName;
+        subCannonNameText.text = PlayerInfo.Instance.GetSubCannonName(selectedSubCannon);
 
         uiSubmarine.RefreshSubCannon();
 
@@ -946,8 +945,6 @@ public class UpgradeScene : MonoBehaviour
     /// </summary>
     void SetSubCannonPriceText(CannonData data)
     {
-        int startPrice = data.startPrice;
-        int intervalPrice = data.intervalPrice;
         durationPrice = PriceCalculate(data.level_liveTime, data.intervalPricePlusNum, data.intervalPrice, data.intervalPriceMultiple, data.startPrice);
 
         // A max level of 0 means no cap, so "MAX" is shown only when a nonzero cap has been

@@ -20,8 +20,7 @@ namespace Percent {
 		}
 
 		protected override void onTween(float startTime) {
-			Color value = fromColor - (deltaColor * animCurve.Evaluate(getProgress(startTime)));
-			image.color = value;
+			image.color = fromColor - (deltaColor * animCurve.Evaluate(getProgress(startTime)));
 		}
 
 		/// <summary>
