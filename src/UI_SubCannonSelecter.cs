@@ -20,9 +20,8 @@ public class UI_SubCannonSelecter : MonoBehaviour
     {
         dontHaveList.Clear();
 
-        // Assumes the first 12 ESUBCANNON values are the selectable cannons; raising the enum
-        // count without changing this leaves new cannons out.
-        for (int i = 0; i < 12; i++)
+        // Every ESUBCANNON value before NONE_END is a selectable cannon.
+        for (int i = 0; i < (int)ESUBCANNON.NONE_END; i++)
         {
             if (PlayerInfo.Instance.GetSubCannonHave((ESUBCANNON)i))
             {

@@ -245,7 +245,7 @@ public class UpgradeScene : MonoBehaviour
         ImageGridOff();
         subCannonNameText.text = "MAIN CANNON";
         fuelPopupTrans.gameObject.SetActive(true);
-        fuelPopupTrans.DOAnchorPosX(0, 0.6f);
+        fuelPopupTrans.DOAnchorPosX(upgradePopupUpgradeMoveX, 0.6f);
         RefreshUpgradeMainFuelText();
 
         upgradeTitleTrans.DOAnchorPosX(-upgradePopupDefaultX, 0.6f).OnComplete(() =>
