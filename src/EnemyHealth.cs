@@ -65,8 +65,7 @@ public class EnemyHealth : MonoBehaviour
             // 40..59.
             int result = (EnemySpawnManager.Instance.enemyLevel / 2 + 1) * Random.Range(40, 60);
             PlayerInfo.Instance.AddCoin(result, true);
-            // Only the tally for this run is doubled here. What AddCoin does with its flag is not
-            // shown.
+            // AddCoin doubles the saved coins itself; the tally for this run is doubled here.
             GameManager.Instance.gameGetCoin += (PlayerInfo.Instance.myData.isCoinX2) ? result * 2 : result;
 		}
     }

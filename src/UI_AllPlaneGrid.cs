@@ -84,8 +84,8 @@ public class UI_AllPlaneGrid : MonoBehaviour
             delay += 0.07f;
         }
 
-        // Selection marks are applied a frame later, presumably after the slots' own enable
-        // handling has run.
+        // Selection marks are applied a frame later, after the slots' own OnEnable has hidden
+        // them.
         StartCoroutine(EnableNextFrame());
 
         // Slot index 3 (the fourth slot) unlocks only when more than 3 planes can be equipped.
